@@ -75,10 +75,9 @@ namespace HolidayCountdown
 
                 if (dtweddingdate.Value.HasValue)
                 {
-                    // Compares the picked value, not the combined date and time, so today plus a
-                    // later hour is accepted only if the picker value itself is still ahead of
-                    // now.
-                    if (dtweddingdate.Value.Value > DateTime.Now)
+                    // Compares the picked date combined with the entered hour and minute, so a
+                    // time already past today is rejected.
+                    if (dtweddingdate.Value.Value.Date.AddHours(nHour).AddMinutes(nmin) > DateTime.Now)
                     {
                         IsolatedStorageSettings settings = IsolatedStorageSettings.ApplicationSettings;
                         // .Date drops the picker's time part; e.g. 2 Jan with 14 and 30 gives 2

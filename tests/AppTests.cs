@@ -77,7 +77,7 @@ namespace HolidayCountdown.Tests
         {
             var screens = Run("menu Set holiday start date\ntap Set\ntype txtHour 12a\ntap Set\ntype txtminute 30\ntap Set\n" +
                 "type txtHour 10\ntype txtminute x\ntap Set\ntype txtminute 30\ntype txtHour 24\ntap Set\n" +
-                $"type txtHour 10\ntype txtminute 60\ntap Set\ntype txtminute 30\ntap Set\npick dtweddingdate {DateTime.Today:yyyy-MM-dd}\ntap Set\n");
+                $"type txtHour 10\ntype txtminute 60\ntap Set\ntype txtminute 30\ntap Set\npick dtweddingdate {DateTime.Today:yyyy-MM-dd}\ntype txtHour 0\ntype txtminute 0\ntap Set\n");
             Assert.Equal(new[]
             {
                 "Please enter an Hour(0-23)", "Please enter a Minute (0-59)", "Can't convert hour to a number",
@@ -86,6 +86,12 @@ namespace HolidayCountdown.Tests
                 "Holiday Start Date must be greater than today"
             }, screens.Select(s => Regex.Match(s, "Error: (.*)").Groups[1].Value).Where(m => m != "").Distinct());
             Assert.False(File.Exists(Path.Combine(storage, "ApplicationSettings")));
+
+            Save(DateTime.Today.AddHours(23).AddMinutes(59));
+            var saved = File.ReadAllText(Path.Combine(storage, "ApplicationSettings"));
+            screens = Run("menu Set holiday start date\ntype txtHour 0\ntype txtminute 0\ntap Set\n");
+            Assert.Contains("\nError: Holiday Start Date must be greater than today\n", screens[^1]);
+            Assert.Equal(saved, File.ReadAllText(Path.Combine(storage, "ApplicationSettings")));
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
 using Microsoft.Phone.Shell;
+using Xaml;
 
 namespace Microsoft.Phone.Controls
 {
@@ -39,7 +40,7 @@ namespace Microsoft.Phone.Controls
                 NavigationFailed?.Invoke(this, new NavigationFailedEventArgs());
                 throw new InvalidOperationException("No page was found at " + source);
             }
-            var page = (PhoneApplicationPage)Activator.CreateInstance(assembly.GetType((string)xaml.Attribute(XamlLoader.X + "Class")));
+            var page = (PhoneApplicationPage)Activator.CreateInstance(assembly.GetType((string)xaml.Attribute(XamlNames.X + "Class")));
             page.NavigationService = new NavigationService(this);
             if (Content != null)
                 backStack.Push(Content);

@@ -5,13 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
+using Xaml;
 
 namespace System.Windows
 {
     internal static class XamlLoader
     {
-        internal static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
-
         /// <summary>
         /// The root of the .xaml that the assembly embeds under the file name that the URI ends in,
         /// or null when there is none.
@@ -32,7 +31,7 @@ namespace System.Windows
             var type = target.GetType();
             foreach (var attribute in element.Attributes().Where(a => !a.IsNamespaceDeclaration && !a.Value.StartsWith("{")))
             {
-                if (attribute.Name == X + "Name")
+                if (attribute.Name == XamlNames.X + "Name")
                     component.GetType().GetField(attribute.Value, BindingFlags.Instance | BindingFlags.NonPublic)?.SetValue(component, target);
                 var name = attribute.Name.LocalName;
                 if (type.GetEvent(name) is EventInfo e)
@@ -50,7 +49,7 @@ namespace System.Windows
                 foreach (var item in dot >= 0 ? child.Elements() : new[] { child })
                 {
                     var value = Activator.CreateInstance(AppDomain.CurrentDomain.GetAssemblies()
-                        .Select(a => a.GetType(TypeName(item.Name))).First(t => t != null));
+                        .Select(a => a.GetType(XamlNames.TypeName(item.Name))).First(t => t != null));
                     Apply(value, item, component);
                     if (property.GetValue(target) is IList list)
                         list.Add(value);
@@ -58,15 +57,6 @@ namespace System.Windows
                         property.SetValue(target, value);
                 }
             }
-        }
-
-        /// <summary>
-        /// The presentation namespace is System.Windows.Controls; a clr-namespace names its own.
-        /// </summary>
-        internal static string TypeName(XName name)
-        {
-            var ns = name.NamespaceName;
-            return (ns.StartsWith("clr-namespace:") ? ns.Substring(14).Split(';')[0] : "System.Windows.Controls") + "." + name.LocalName;
         }
     }
 }

@@ -11,8 +11,6 @@ namespace Xaml
     [Generator]
     public class XamlGenerator : IIncrementalGenerator
     {
-        private static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
-
         public void Initialize(IncrementalGeneratorInitializationContext context)
         {
             var files = context.AdditionalTextsProvider.Where(file => file.Path.EndsWith(".xaml"))
@@ -20,25 +18,16 @@ namespace Xaml
             context.RegisterSourceOutput(files, (output, file) =>
             {
                 var root = XDocument.Parse(file.Left.GetText().ToString()).Root;
-                var cls = root.Attribute(X + "Class").Value;
+                var cls = root.Attribute(XamlNames.X + "Class").Value;
                 var dot = cls.LastIndexOf('.');
                 var name = Path.GetFileName(file.Left.Path);
                 var code = new StringBuilder($"#pragma warning disable CS0649\nnamespace {cls.Substring(0, dot)}\n{{\n    partial class {cls.Substring(dot + 1)}\n    {{\n");
-                foreach (var element in root.Descendants().Where(e => e.Attribute(X + "Name") != null))
-                    code.Append($"        internal global::{TypeName(element.Name)} {element.Attribute(X + "Name").Value};\n");
+                foreach (var element in root.Descendants().Where(e => e.Attribute(XamlNames.X + "Name") != null))
+                    code.Append($"        internal global::{XamlNames.TypeName(element.Name)} {element.Attribute(XamlNames.X + "Name").Value};\n");
                 code.Append("        public void InitializeComponent()\n        {\n");
                 code.Append($"            global::System.Windows.Application.LoadComponent(this, new global::System.Uri(\"/{file.Right};component/{name}\", global::System.UriKind.Relative));\n");
                 output.AddSource(name + ".g.cs", code.Append("        }\n    }\n}\n").ToString());
             });
-        }
-
-        /// <summary>
-        /// The presentation namespace is System.Windows.Controls; a clr-namespace names its own.
-        /// </summary>
-        private static string TypeName(XName name)
-        {
-            var ns = name.NamespaceName;
-            return (ns.StartsWith("clr-namespace:") ? ns.Substring(14).Split(';')[0] : "System.Windows.Controls") + "." + name.LocalName;
         }
     }
 }

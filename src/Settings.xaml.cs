@@ -75,16 +75,15 @@ namespace HolidayCountdown
 
                 if (dtweddingdate.Value.HasValue)
                 {
-                    // Compares the picked date combined with the entered hour and minute, so a
-                    // time already past today is rejected.
-                    if (dtweddingdate.Value.Value.Date.AddHours(nHour).AddMinutes(nmin) > DateTime.Now)
+                    // .Date drops the picker's time part; e.g. 2 Jan with 14 and 30 gives 2
+                    // Jan 14:30.
+                    DateTime d = dtweddingdate.Value.Value.Date;
+                    d = d.AddHours(nHour);
+                    d = d.AddMinutes(nmin);
+                    // Compares the combined date and time, so a time already past today is rejected.
+                    if (d > DateTime.Now)
                     {
                         IsolatedStorageSettings settings = IsolatedStorageSettings.ApplicationSettings;
-                        // .Date drops the picker's time part; e.g. 2 Jan with 14 and 30 gives 2
-                        // Jan 14:30.
-                        DateTime d = dtweddingdate.Value.Value.Date;
-                        d = d.AddHours(nHour);
-                        d = d.AddMinutes(nmin);
                         // Saved in application settings; the main page reads it on its next tick.
                         settings["Holiday"] = d;
                         lblMsg.Text = "Holiday Start Date Successfully set, Return to main screen";
